@@ -1,7 +1,4 @@
 using System;
-using Ace.Core.Converter;
-using Ace.Core.Interfaces;
-using Ace.Core.Logics;
 using Ace.Layout.DisplayAreas;
 
 namespace Ace.Layout.Widget.Nodes
