@@ -201,7 +201,9 @@ namespace Ace.Layout.DisplayAreas.Management
                 return;
             }
 
-            RecreateDisplayArea(displayAreaName);
+            // This notification destroys the area's content and cancels any deferred creation.
+            DestroyDisplayArea(displayAreaName);
+            RemovePendingDisplayArea(displayAreaName);
         }
 
         /// <summary>
@@ -217,10 +219,7 @@ namespace Ace.Layout.DisplayAreas.Management
                 return;
             }
 
-            // This notification destroys the area's content and cancels any deferred creation,
-            // even though its name says create or reuse.
-            DestroyDisplayArea(displayAreaName);
-            RemovePendingDisplayArea(displayAreaName);
+            RecreateDisplayArea(displayAreaName);
         }
 
         /// <summary>
@@ -303,9 +302,9 @@ namespace Ace.Layout.DisplayAreas.Management
             }
 
             DisplayAreaState displayAreaState = GetDisplayAreaStateForDisplayAreaName(displayAreaName);
-            // A persisting area keeps its widget alive in a deactivated state for later reuse; any
-            // other area has its widget disposed. In both cases the name-to-key link is dropped
-            // below.
+            // A persisting area keeps its widget alive in a deactivated state, and its name-to-key
+            // link, for later reuse; any other area has its widget disposed and the link dropped,
+            // so a later create or reuse builds a new one.
             if (displayAreaState != null && displayAreaState.PersistWidgets)
             {
                 widgetLifetimeManagers.Deactivate(managerKey);
@@ -313,11 +312,8 @@ namespace Ace.Layout.DisplayAreas.Management
             else
             {
                 widgetLifetimeManagers.DisposeOf(managerKey);
+                displayAreaToManagerKey.Remove(displayAreaName);
             }
-
-            // With the link removed, a later create or reuse finds no manager and builds a new
-            // one, including for a persisted widget.
-            displayAreaToManagerKey.Remove(displayAreaName);
         }
 
         private void DestroyExistingAndCreateDisplayArea(string displayAreaName)

@@ -61,14 +61,11 @@ namespace Ace.Layout.DisplayAreas.Management
             // during the callback without breaking the loop.
             Queue<IDisplayAreaChangeObserver> observerQueue = GetObserverQueue();
 
-            // This loop relies on Dequeue returning null on an empty queue. The queue cannot be
-            // empty here, because the list was checked above.
-            IDisplayAreaChangeObserver observer = observerQueue.Dequeue();
-            while (observer != null) // run loop here to keep it a function scoped operation
+            // The loop ends once the queue is empty, since Dequeue throws on an empty queue.
+            while (observerQueue.Count > 0) // run loop here to keep it a function scoped operation
             {
+                IDisplayAreaChangeObserver observer = observerQueue.Dequeue();
                 observer.DisplayAreaUpdated(displayArea);
-
-                observer = observerQueue.Dequeue();
             }
         }
 
