@@ -17,10 +17,7 @@ namespace Ace.Core.Services
 
         public void Register(IDisposable disposable)
         {
-            if (disposable != null && !disposables.Contains(disposable))
-            {
-                disposables.Add(disposable);
-            }
+            disposables.Add(disposable);
         }
 
         /// <summary>
@@ -54,14 +51,11 @@ namespace Ace.Core.Services
         private readonly DisposableContainer disposableContainer = new DisposableContainer();
         private ServiceHost host;
 
-        /// <param name="serviceName">The service's name.</param>
+        /// <param name="serviceName">The service's name; the host registers a service under its configuration's name.</param>
         /// <param name="data">The framework's start data; the stand-in has no use for it.</param>
         protected BaseService(string serviceName, object data)
         {
-            ServiceName = serviceName;
         }
-
-        public string ServiceName { get; private set; }
 
         /// <summary>
         /// Whatever is registered here is disposed with the service.

@@ -31,7 +31,7 @@ namespace Ace.Logging
 
         private void Write(string level, string category, string message, object[] arguments)
         {
-            writer.WriteLine(level + " " + category + " " + message + ": " + string.Join(", ", arguments ?? new object[0]));
+            writer.WriteLine(level + " " + category + " " + message + ": " + string.Join(", ", arguments));
         }
     }
 }
