@@ -68,10 +68,9 @@ namespace Ace.Layout.DisplayAreas
         {
             string currentOrigin = existingDisplayAreaState.WidgetContainerKey;
             string newOrigin = newDisplayAreaState.WidgetContainerKey;
-            // An origin that is already set is never overwritten. Only a null or empty current key
-            // takes the new key, and that makes a new state object instead of changing the old
-            // one.
-            if (currentOrigin == newOrigin || !String.IsNullOrEmpty(currentOrigin))
+            // A null or empty new key leaves the origin as it is. Any other new key replaces it,
+            // and that makes a new state object instead of changing the old one.
+            if (currentOrigin == newOrigin || String.IsNullOrEmpty(newOrigin))
             {
                 return existingDisplayAreaState;
             }

@@ -15,12 +15,16 @@ namespace Ace.Layout.Tests
             DisplayAreaState stored = ServiceHarness.State("page");
             proxy.SetDisplayAreaState(stored);
             proxy.SetDisplayAreaState(ServiceHarness.State("page", "Ignored", "v1", null));
-            proxy.SetDisplayAreaState(ServiceHarness.State("page", "Other", "v2", "elsewhere"));
+            proxy.SetDisplayAreaState(ServiceHarness.State("page", "Other", "v2", "body"));
 
             Assert.Same(stored, proxy.GetDisplayAreaState("page"));
-            Assert.Equal("body", stored.WidgetContainerKey);
             Assert.Equal("Other", stored.WidgetType);
             Assert.Equal("v2", stored.WidgetVariant);
+
+            proxy.SetDisplayAreaState(ServiceHarness.State("page", "Moved", "v3", "elsewhere"));
+
+            Assert.Equal("elsewhere", proxy.GetDisplayAreaState("page").WidgetContainerKey);
+            Assert.Equal("Moved", proxy.GetDisplayAreaState("page").WidgetType);
         }
 
         [Fact]
@@ -64,10 +68,10 @@ namespace Ace.Layout.Tests
         }
 
         [Fact]
-        public void MergeKeepsASetContainerKeyAndTakesTheNewWidgetFields()
+        public void MergeKeepsTheContainerKeyWhenTheNewOneIsEmptyAndTakesTheNewWidgetFields()
         {
             DisplayAreaState existing = ServiceHarness.State("page", "Old", "v0");
-            DisplayAreaState update = ServiceHarness.State("page", "New", "v1", "elsewhere");
+            DisplayAreaState update = ServiceHarness.State("page", "New", "v1", "");
             update.PersistWidgets = true;
             update.DisplayAreaType = DisplayAreaTypeEnum.Stateless;
             update.ActionProperties = new Dictionary<string, object>();
@@ -84,15 +88,15 @@ namespace Ace.Layout.Tests
         }
 
         [Fact]
-        public void StoredStateWithAnEmptyContainerKeyIsReplacedByOneWithTheNewKey()
+        public void StoredStateIsReplacedByOneWithANewContainerKey()
         {
-            DisplayAreaState existing = ServiceHarness.State("page", "Old", "v0", "");
+            DisplayAreaState existing = ServiceHarness.State("page", "Old", "v0", "body");
 
-            DisplayAreaState merged = DisplayAreaUtils.UpdateExistingDisplayArea(existing, ServiceHarness.State("page", "New", "v1", "body"));
+            DisplayAreaState merged = DisplayAreaUtils.UpdateExistingDisplayArea(existing, ServiceHarness.State("page", "New", "v1", "elsewhere"));
 
             Assert.NotSame(existing, merged);
             Assert.Equal("page", merged.AreaName);
-            Assert.Equal("body", merged.WidgetContainerKey);
+            Assert.Equal("elsewhere", merged.WidgetContainerKey);
             Assert.Equal("New", merged.WidgetType);
         }
 
