@@ -368,9 +368,7 @@ namespace Ace.Layout.DisplayAreas.Management
         private ILifetimeManager RetrieveLifetimeManager(DisplayAreaState displayAreaState)
         {
             string managerKey = GetManagerKey(displayAreaState.AreaName);
-            ILifetimeManager lifetimeManager = widgetLifetimeManagers.Retrieve(managerKey);
-
-            return lifetimeManager;
+            return widgetLifetimeManagers.Retrieve(managerKey);
         }
 
         /// <summary>

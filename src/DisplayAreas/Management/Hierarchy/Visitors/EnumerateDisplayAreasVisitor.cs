@@ -12,7 +12,7 @@ namespace Ace.Layout.DisplayAreas.Management.Hierarchy.Visitors
         /// </summary>
         public string[] DisplayAreaNames
         {
-            get {return (string[]) ListUtils.CastToArray(displayAreaList); }
+            get {return ListUtils.CastToArray(displayAreaList); }
         }
 
         private readonly List<string> displayAreaList = new List<string>();
