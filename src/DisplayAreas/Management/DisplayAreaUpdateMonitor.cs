@@ -89,7 +89,7 @@ namespace Ace.Layout.DisplayAreas.Management
         }
 
         /// <summary>
-        /// Stop a DisplayAreaUpdateObserver from being monitored.
+        /// Stop an IDisplayAreaChangeObserver from being monitored.
         /// </summary>
         /// <param name="observer">Object to remove from the list of changes to get notifications.</param>
         public void Remove(IDisplayAreaChangeObserver observer)

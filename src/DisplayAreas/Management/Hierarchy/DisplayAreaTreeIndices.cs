@@ -34,7 +34,7 @@ namespace Ace.Layout.DisplayAreas.Management.Hierarchy
         /// <summary>
         /// Adds the node to list.
         /// </summary>
-        /// <param name="displayAreaTreeNode">The DisplayAreaNode to add.</param>
+        /// <param name="displayAreaTreeNode">The DisplayAreaTreeNode to add.</param>
         public void AddNode(DisplayAreaTreeNode displayAreaTreeNode)
         {
             // On a duplicate name the first node wins, and later nodes with that name are not
@@ -51,7 +51,7 @@ namespace Ace.Layout.DisplayAreas.Management.Hierarchy
         /// Gets the display area tree node for given display area name.
         /// </summary>
         /// <param name="displayAreaName">Name of the display area to search for.</param>
-        /// <returns>DisplayAreaNode.</returns>
+        /// <returns>DisplayAreaTreeNode.</returns>
         public DisplayAreaTreeNode GetNode(string displayAreaName)
         {
             if (!ContainsNode(displayAreaName))

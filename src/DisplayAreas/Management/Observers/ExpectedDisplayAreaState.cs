@@ -1,7 +1,7 @@
 namespace Ace.Layout.DisplayAreas.Management.Observers
 {
     /// <summary>
-    /// Object that holds DisplayArea state information expected for GroupedDisplayAreaObserver.
+    /// Object that holds DisplayArea state information expected for GroupedDisplayAreaChangeObserver.
     /// </summary>
     public class ExpectedDisplayAreaState
     {

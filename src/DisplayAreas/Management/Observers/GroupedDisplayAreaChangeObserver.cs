@@ -57,7 +57,7 @@ namespace Ace.Layout.DisplayAreas.Management.Observers
 
         #endregion
 
-        #region IDisplayAreaUpdateObserver Members
+        #region IDisplayAreaChangeObserver Members
 
         /// <summary>
         /// Check if DisplayAreas have updated to the expected state(s). If all DisplayAreas have updated its display area state, then fire 
