@@ -417,7 +417,7 @@ namespace Ace.Layout.DisplayAreas.Management
                 }
                 else
                 {
-                    CreateDisplayAreaWithWidget(targetDisplayAreaState, lifetimeManager);
+                    KeepOrDisposeStaleWidget(targetDisplayAreaState, lifetimeManager);
                 }
             };
         }
@@ -451,7 +451,7 @@ namespace Ace.Layout.DisplayAreas.Management
                    displayAreaState.WidgetVariant == requestVariantName;
         }
 
-        private void CreateDisplayAreaWithWidget(DisplayAreaState displayAreaState, ILifetimeManager lifetimeManager)
+        private void KeepOrDisposeStaleWidget(DisplayAreaState displayAreaState, ILifetimeManager lifetimeManager)
         {
             if (displayAreaState != null && displayAreaState.PersistWidgets)
             {
